@@ -260,7 +260,7 @@ public class GameMaster : MonoBehaviour {
 			gameObject.SendMessage("cutinAnimation");
 
 			//広告非表示
-			Binding.offBanner();
+			gameObject.SendMessage("Advisible", false);
 
 			//ライフ削り無効化
 			gameObject.SendMessage("LifeDownNotActive");
@@ -297,7 +297,7 @@ public class GameMaster : MonoBehaviour {
 		}
 
 		//広告表示
-		Binding.onBanner();
+		gameObject.SendMessage("Advisible", true);
 
 		//ゲーム進行情報のステージ番号をゲットし代入
 		int stagenum = GameinfoScript.getStage();
