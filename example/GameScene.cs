@@ -52,6 +52,7 @@ public class GameScene {
 		var finishGame = mainCamera.AddComponent<FinishGame>();
 		finishGame.specialSplash = splash;
 		finishGame.audioLoseshot = new AudioClip { name = "lose" };
+		mainCamera.AddComponent<LifeMeterScript>();
 
 		countDown = CountDown();
 		backBtn = Make("backBtn", null, 0, 0, 0, false);
@@ -66,7 +67,9 @@ public class GameScene {
 		var enemy = Make("enemy", null, 0, 1, 0, false);
 		enemy.AddComponent<EnemyState>();
 		Collide(Make("number", enemy.transform, 0, 1.02f, 0), 0.4f, 0.4f);
-		Collide(Make("numberStage", enemy.transform, 0, 1.01f, 0), 0.4f, 0.4f);
+		var numberStage = Make("numberStage", enemy.transform, 0, 1.01f, 0);
+		numberStage.renderer.material = Resources.Load("Materials/GameScene/NemberStage/numberStage") as Material;
+		Collide(numberStage, 0.4f, 0.4f);
 		Make("gion", enemy.transform, 0, 1.03f, 0);
 		Make("stand", enemy.transform, 0, 1, 0);
 		Host.RegisterPrefab("Prefab/GameScene/enemy", enemy);
@@ -106,8 +109,9 @@ public class GameScene {
 		return root;
 	}
 
-	// The targets standing, by number.
-	public GameObject[] Targets() => Enumerable.Range(1, 10).SelectMany(n => GameObject.FindGameObjectsWithTag("" + n)).ToArray();
+	// The targets standing (not yet hit), by number.
+	public GameObject[] Targets() => Enumerable.Range(1, 10).SelectMany(n => GameObject.FindGameObjectsWithTag("" + n))
+		.Where(t => t.transform.FindChild("number").gameObject.active).ToArray();
 
 	public void Wait(float seconds) {
 		for (int i = 0; i < Math.Round(seconds / Step); i++) Host.Frame(Step);

@@ -226,7 +226,7 @@ public class GameMaster : MonoBehaviour {
 			finishRendaMode();
 
 			// nextNumber is reset before winCutin, so initEnemie there destroys every target of
-			// the round from index 1 on.
+			// the round from index 0 on.
 			nextNumber = 1;
 
 			//カットイン処置
@@ -239,7 +239,7 @@ public class GameMaster : MonoBehaviour {
 	void initEnemie(){
 		
 		// ナンバーの数だけループ
-		for (int i = nextNumber; i < numcount; i++)
+		for (int i = nextNumber - 1; i < numcount; i++)
 		{
 			// 残りのナンバーコメットを削除
 			Destroy(enemies[i]);
