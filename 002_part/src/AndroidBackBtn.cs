@@ -21,9 +21,7 @@ public class AndroidBackBtn : MonoBehaviour {
 	 * 毎フレーム処理
 	 */
 	void Update () {
-		// GetKey is true on every frame the key is held, so one long press calls showExitDialog
-		// again on each of those frames.
-		if (Input.GetKey (KeyCode.Home) || Input.GetKey (KeyCode.Escape) || Input.GetKey (KeyCode.Menu)) {
+		if (Input.GetKeyDown (KeyCode.Home) || Input.GetKeyDown (KeyCode.Escape) || Input.GetKeyDown (KeyCode.Menu)) {
 			
 			AndroidJavaClass aid = new AndroidJavaClass("com.garvolio.aidplugin.AidPlugin");
 			AndroidJavaClass unityActivityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");

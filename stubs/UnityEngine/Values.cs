@@ -57,7 +57,6 @@ namespace UnityEngine {
 		internal static bool click;
 		public static Vector3 mousePosition { get; internal set; }
 
-		public static bool GetKey(KeyCode k) => key == k;
 		public static bool GetKeyDown(KeyCode k) => key == k && lastKey != k;
 		public static bool GetMouseButtonDown(int button) => click && button == 0;
 	}
