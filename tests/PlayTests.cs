@@ -118,6 +118,7 @@ public class PlayTests {
 		scene.Wait(3);
 		Assert.Equal("taptonextstage", Texture(scene.splash));
 		scene.Wait(10);
+		Assert.Equal("taptonextstage", Texture(scene.splash));
 		scene.Tap("splash");
 		Assert.False(scene.splash.active);
 		Assert.True((bool)Host.calls.Last().args[1]);

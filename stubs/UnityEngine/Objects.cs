@@ -90,6 +90,7 @@ namespace UnityEngine {
 			foreach (var component in components.Where(c => c != transform)) {
 				var clone = component.Clone();
 				clone.gameObject = copy;
+				if (clone is MonoBehaviour behaviour) behaviour.awoken = behaviour.started = false;
 				copy.components.Add(clone);
 				map[component] = clone;
 			}
