@@ -5,9 +5,9 @@ using System;
 var scene = args.Length == 2 ? new GameScene(int.Parse(args[0]), int.Parse(args[1])) : new GameScene();
 UnityEngine.Host.Frame(GameScene.Step);
 Console.WriteLine(scene.State());
-for (string line; (line = Console.ReadLine()) != null;) {
-	string said = scene.Command(line.Trim());
+for (string line; (line = Console.ReadLine()?.Trim()) != null;) {
+	string said = scene.Command(line);
 	if (said != null) Console.WriteLine(said);
 	Console.WriteLine(scene.State());
-	if (line.Trim() == "quit") break;
+	if (line == "quit") break;
 }
