@@ -50,6 +50,8 @@ public class SceneTests {
 		number.dynamicNumberAllDestroy("score");
 		Host.Frame(GameScene.Step);
 		Assert.Empty(GameObject.FindGameObjectsWithTag("score"));
+		number.dispDynamicNumber(5);
+		Assert.Equal("number5", Assert.Single(GameObject.FindGameObjectsWithTag("score")).renderer.material.name);
 	}
 
 	[Fact]

@@ -60,8 +60,8 @@ public class DynamicNumber : MonoBehaviour {
 			Material numberMaterial = (Material)Resources.Load("Materials/DynamicNumber/number" + (Mathf.Floor(score3)).ToString()) as Material;
 			numberMaterial.color = numberColor;
 
-			// Digit objects are made once per index and later calls only swap their material, so a
-			// score that loses digits leaves the old higher digits on screen.
+			// Digit objects are made once per index and later calls only swap their material; one
+			// destroyed since is made again.
 			GameObject gameMaterial = (GameObject)numberTable[i.ToString()];
 
 			if(gameMaterial == null){
@@ -71,12 +71,18 @@ public class DynamicNumber : MonoBehaviour {
 				float position_x = numberPosition.x - numberScale.x * 10 * i;
 
 				gameMaterial = Instantiate(cylinder, new Vector3(position_x, numberPosition.y, numberPosition.z), Quaternion.Euler(numberQuaternion)) as GameObject;
-				numberTable.Add(i.ToString(), gameMaterial);
+				numberTable[i.ToString()] = gameMaterial;
 			}
 			gameMaterial.renderer.material = numberMaterial;
 			gameMaterial.transform.localScale = numberScale;
 			gameMaterial.tag = numberTag;
 
+		}
+
+		// A score with fewer digits removes the higher digits left from the one before.
+		for(int i = digit; numberTable.ContainsKey(i.ToString()); i++){
+			Destroy((GameObject)numberTable[i.ToString()]);
+			numberTable.Remove(i.ToString());
 		}
 	}
 

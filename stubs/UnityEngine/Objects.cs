@@ -9,6 +9,13 @@ namespace UnityEngine {
 	public class Object {
 		public virtual string name { get; set; }
 
+		// As in the engine, a GameObject destroyed in an earlier frame equals null.
+		public static bool operator ==(Object a, Object b) => ReferenceEquals(Alive(a), Alive(b));
+		public static bool operator !=(Object a, Object b) => !(a == b);
+		static Object Alive(Object o) => o is GameObject g && g.destroyed && !Host.world.Contains(g) ? null : o;
+		public override bool Equals(object o) => base.Equals(o);
+		public override int GetHashCode() => base.GetHashCode();
+
 		public static Object Instantiate(Object original) {
 			return Instantiate(original, ((GameObject)original).transform.position, Quaternion.identity);
 		}
