@@ -59,12 +59,10 @@ public class CutInEffect : MonoBehaviour {
 
 		// Stage 1 keeps the cut-in material already set in the scene, and only stages 2 and up
 		// load a numbered one.
-		int stagenum = GameinfoScript.getStage();
-
 		//ステージ2以上のとき
-		if(stagenum >= 2){
+		if(stage >= 2){
 			var cutin = GameObject.Find("cutin").gameObject;
-			cutin.renderer.material = Resources.Load ("Materials/GameScene/Cutin/cutin" + stagenum) as Material;
+			cutin.renderer.material = Resources.Load ("Materials/GameScene/Cutin/cutin" + stage) as Material;
 		}
 
 		//カットインアニメーション呼び出し

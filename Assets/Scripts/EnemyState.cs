@@ -13,7 +13,7 @@ public class EnemyState : MonoBehaviour {
 		stageNum = GameinfoScript.getStage();
 		
 		//プレファブのナンバーマテリアル取得
-		Material numberMaterial = (Material)Resources.Load("Materials/GameScene/Number/number" + gameObject.tag) as Material;
+		Material numberMaterial = Resources.Load("Materials/GameScene/Number/number" + gameObject.tag) as Material;
 
 		//表示序数マテリアルにオブジェクト指定
 		GameObject number = gameObject.transform.FindChild("number").gameObject;
@@ -32,7 +32,7 @@ public class EnemyState : MonoBehaviour {
 		gionMaterial.active = false;
 		
 		//スタンドマテリアル
-		Material standMaterial = (Material)Resources.Load("Materials/GameScene/Stand/stand" + stageNum) as Material;
+		Material standMaterial = Resources.Load("Materials/GameScene/Stand/stand" + stageNum) as Material;
 		
 		//表示序数マテリアルにオブジェクト指定
 		GameObject standObj = gameObject.transform.FindChild("stand").gameObject;
@@ -58,7 +58,7 @@ public class EnemyState : MonoBehaviour {
 		// Random.Range over ints excludes the upper bound, so this gives 1 or 2 and 613 gives 1 to
 		// 4.
 		int Ran = Random.Range(1, 3);
-		Material MaterialGion = (Material)Resources.Load("Materials/GameScene/Gion/gion" + Ran ) as Material;
+		Material MaterialGion = Resources.Load("Materials/GameScene/Gion/gion" + Ran ) as Material;
 		childGion.renderer.material = MaterialGion;
 		
 		//現在のステージ数序数表示オブジェクト非表示
@@ -67,7 +67,7 @@ public class EnemyState : MonoBehaviour {
 		
 		GameObject childStand = gameObject.transform.FindChild("stand").gameObject;
 		int img_no = Random.Range(1, 5);
-		Texture materialStand = (Texture)Resources.Load("Materials/GameScene/stand0" + stageNum + "_on_" + img_no) as Texture;
+		Texture materialStand = Resources.Load("Materials/GameScene/stand0" + stageNum + "_on_" + img_no) as Texture;
 		childStand.renderer.material.mainTexture = materialStand;
 		
 		//中to捆スケールの変更
