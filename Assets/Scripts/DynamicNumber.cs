@@ -52,30 +52,28 @@ public class DynamicNumber : MonoBehaviour {
 		int digit = scoreStr.Length;
 
 		for(int i = 0;i < digit;i++){
-			float score2 = (float)i;
-
 			// Picks digit i counting from the ones place, e.g. score 472 with i = 1 gives (472 %
 			// 100) / 10 = 7.2, floored to 7.
-			float score3 = (score % Mathf.Pow(10, score2 + 1)) / Mathf.Pow(10, score2);
-			Material numberMaterial = (Material)Resources.Load("Materials/DynamicNumber/number" + (Mathf.Floor(score3)).ToString()) as Material;
+			float digitValue = (score % Mathf.Pow(10, i + 1)) / Mathf.Pow(10, i);
+			Material numberMaterial = Resources.Load("Materials/DynamicNumber/number" + (Mathf.Floor(digitValue)).ToString()) as Material;
 			numberMaterial.color = numberColor;
 
 			// Digit objects are made once per index and later calls only swap their material; one
 			// destroyed since is made again.
-			GameObject gameMaterial = (GameObject)numberTable[i.ToString()];
+			GameObject digitObject = (GameObject)numberTable[i.ToString()];
 
-			if(gameMaterial == null){
+			if(digitObject == null){
 				GameObject cylinder = Resources.Load("Prefab/number") as GameObject;
 				// Each higher digit sits 10 times the x scale further to the left, e.g. 0.021 * 10
 				// = 0.21 per digit.
 				float position_x = numberPosition.x - numberScale.x * 10 * i;
 
-				gameMaterial = Instantiate(cylinder, new Vector3(position_x, numberPosition.y, numberPosition.z), Quaternion.Euler(numberQuaternion)) as GameObject;
-				numberTable[i.ToString()] = gameMaterial;
+				digitObject = Instantiate(cylinder, new Vector3(position_x, numberPosition.y, numberPosition.z), Quaternion.Euler(numberQuaternion)) as GameObject;
+				numberTable[i.ToString()] = digitObject;
 			}
-			gameMaterial.renderer.material = numberMaterial;
-			gameMaterial.transform.localScale = numberScale;
-			gameMaterial.tag = numberTag;
+			digitObject.renderer.material = numberMaterial;
+			digitObject.transform.localScale = numberScale;
+			digitObject.tag = numberTag;
 
 		}
 
