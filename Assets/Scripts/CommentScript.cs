@@ -7,10 +7,10 @@ public class CommentScript : MonoBehaviour {
 
 	void Start () {
 		//現在のステージ取得
-		int tex = GameinfoScript.getStage();
+		int stage = GameinfoScript.getStage();
 		
 		//解説のマテリアルチェンジ
-		gameObject.renderer.material.mainTexture = Resources.Load ("Materials/GameScene/back_0" + tex + "_serifu") as Texture;
+		gameObject.renderer.material.mainTexture = Resources.Load ("Materials/GameScene/back_0" + stage + "_serifu") as Texture;
 	
 	}
 

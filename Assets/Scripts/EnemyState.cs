@@ -28,8 +28,8 @@ public class EnemyState : MonoBehaviour {
 		}
 		
 		//ギョンマテリアル取得・非アクティブ
-		GameObject gionMaterial = gameObject.transform.FindChild("gion").gameObject;
-		gionMaterial.active = false;
+		GameObject gionObj = gameObject.transform.FindChild("gion").gameObject;
+		gionObj.active = false;
 		
 		//スタンドマテリアル
 		Material standMaterial = Resources.Load("Materials/GameScene/Stand/stand" + stageNum) as Material;
@@ -55,8 +55,8 @@ public class EnemyState : MonoBehaviour {
 		//指列表示オブジェクト
 		GameObject childGion = gameObject.transform.FindChild("gion").gameObject;
 		childGion.active = true;
-		// Random.Range over ints excludes the upper bound, so this gives 1 or 2 and 613 gives 1 to
-		// 4.
+		// Random.Range over ints excludes the upper bound, so this gives 1 or 2 and img_no below gives
+		// 1 to 4.
 		int Ran = Random.Range(1, 3);
 		Material MaterialGion = Resources.Load("Materials/GameScene/Gion/gion" + Ran ) as Material;
 		childGion.renderer.material = MaterialGion;
@@ -67,8 +67,8 @@ public class EnemyState : MonoBehaviour {
 		
 		GameObject childStand = gameObject.transform.FindChild("stand").gameObject;
 		int img_no = Random.Range(1, 5);
-		Texture materialStand = Resources.Load("Materials/GameScene/stand0" + stageNum + "_on_" + img_no) as Texture;
-		childStand.renderer.material.mainTexture = materialStand;
+		Texture standTexture = Resources.Load("Materials/GameScene/stand0" + stageNum + "_on_" + img_no) as Texture;
+		childStand.renderer.material.mainTexture = standTexture;
 		
 		//中to捆スケールの変更
 		gameObject.transform.localScale = new Vector3(1f, 0.0026f, 1.8f);

@@ -354,14 +354,14 @@ public class GameMaster : MonoBehaviour {
 		{
 			
 			//ゲームオブジェクトを取得
-			GameObject enemy = hit.transform.gameObject;
+			GameObject hitObject = hit.transform.gameObject;
 			
 			//したオブジェクトの名前が"number"だっだら
-			if (enemy.transform.name.Equals("number") || enemy.transform.name.Equals("numberStage"))
+			if (hitObject.transform.name.Equals("number") || hitObject.transform.name.Equals("numberStage"))
 			{
 				
 				// 押した数が次打つ数だったら
-				if(int.Parse(enemy.transform.parent.gameObject.tag).Equals(nextNumber)){
+				if(int.Parse(hitObject.transform.parent.gameObject.tag).Equals(nextNumber)){
 					
 					hitEnemy();  // コメット当たり処理をする
 					
@@ -387,10 +387,10 @@ public class GameMaster : MonoBehaviour {
 		if (Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out hit, 100))
 		{
 			//ゲームオブジェクトを取得
-			GameObject enemy = hit.transform.gameObject;
+			GameObject hitObject = hit.transform.gameObject;
 			
 			//タッチしたオブジェクトのタグが"rendaBtn"だったら
-			if (enemy.tag.Equals("rendaBtn"))
+			if (hitObject.tag.Equals("rendaBtn"))
 			{	
 				// In rapid-tap mode every button tap also damages enemies[nextNumber - 1], so that
 				// index must point to a live target.
